@@ -40,12 +40,12 @@ namespace BSLogs
 			internal Scope(string scopeName)
 			{
 				m_scopeName = scopeName;
-				Trace(string.Format("[Thd {0}] >>> {1}", Thread.CurrentThread.ManagedThreadId, scopeName));
+				Trace("[Thd {0}] >>> {1}", Thread.CurrentThread.ManagedThreadId, scopeName);
 			}
 
 			public void Dispose()
 			{
-				Trace(string.Format("[Thd {0}] <<< {1}", Thread.CurrentThread.ManagedThreadId, m_scopeName));
+				Trace("[Thd {0}] <<< {1}", Thread.CurrentThread.ManagedThreadId, m_scopeName);
 			}
 		}
 

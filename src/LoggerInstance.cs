@@ -14,8 +14,7 @@ namespace BSLogs
 
 		public void Message(Logger.MessageType messageType, string text)
 		{
-			// The prefix is joined with no space here, unlike the other methods, which insert one.
-			Logger.Message(messageType, m_prefix + text);
+			Logger.Message(messageType, m_prefix + " " + text);
 		}
 
 		public void Error(string format, params object[] args)
