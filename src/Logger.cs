@@ -50,7 +50,8 @@ namespace BSLogs
 		}
 
 		/// <summary>
-		/// This list has no lock, so registering while messages are being written is not guarded.
+		/// Registering and writing lock this list; each message goes to a copy of it, so an output
+		/// registered while messages are being written does not disturb them.
 		/// </summary>
 		private static readonly List<ILogger> m_loggers = new List<ILogger>();
 
@@ -61,7 +62,10 @@ namespace BSLogs
 
 		public static void RegisterLogger(ILogger logger)
 		{
-			m_loggers.Add(logger);
+			lock (m_loggers)
+			{
+				m_loggers.Add(logger);
+			}
 		}
 
 		private static void WaitCallback(object state)
@@ -93,7 +97,12 @@ namespace BSLogs
 			// Example: "[Thr: 5 Main] [07-03-2024 14:02:09:123] [INFO] text"; the name part is
 			// empty for unnamed threads.
 			string msg = string.Format("[Thr: {3} {4}] [{0}] {1} {2}",DateTime.Now.ToString("dd-MM-yyyy HH:mm:ss:fff"), mt, text, Thread.CurrentThread.ManagedThreadId, Thread.CurrentThread.Name);
-			foreach (ILogger logger in m_loggers)
+			ILogger[] loggers;
+			lock (m_loggers)
+			{
+				loggers = m_loggers.ToArray();
+			}
+			foreach (ILogger logger in loggers)
 			{
 				// Outputs run synchronously on the calling thread, in the order they were
 				// registered.
